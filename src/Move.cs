@@ -290,6 +290,8 @@ public class Move : MonoBehaviour
         if (controller.transform.position.y < -50f)
         {
             controller.transform.position = new Vector3(0, 5, 0);
+            Physics.SyncTransforms();
+            velocity.y = 0;
         }
     }
 }

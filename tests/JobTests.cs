@@ -121,12 +121,13 @@ public class JobTests
     public void FallingBelowMinusFiftyRespawnsAtTheSpawnPoint()
     {
         bool respawned = false;
-        for (int i = 0; i < 300; i++)
+        for (int i = 0; i < 300 && !respawned; i++)
         {
             Vector3 p = Run("Vertical=-1", 1);
-            respawned |= p.x == 0 && p.y == 5 && p.z == 0;
+            respawned = p.x == 0 && p.y == 5 && p.z == 0;
         }
         Assert.True(respawned);
+        Near(5, Run("", 1).y);
     }
 
     [Fact]

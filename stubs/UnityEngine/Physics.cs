@@ -50,6 +50,11 @@ namespace UnityEngine
             }
             return false;
         }
+
+        // The stand-in's controller reads its transform on each move, so there is nothing to sync.
+        public static void SyncTransforms()
+        {
+        }
     }
 
     // The player's box: 1 wide and deep, 2 high times localScale.y, centred on the transform.
